@@ -45,8 +45,8 @@ public class EnemyScript : MonoBehaviour
         } 
         else if (movingRight == false && EnemyIsOnGround == true)
         {
-            // Moving left sets vertical speed to zero rather than keeping it.
-            enmyRigidBody.velocity = new Vector3(-MoveSpeed, 0f, 0);
+            // Moving left keeps the current vertical speed too.
+            enmyRigidBody.velocity = new Vector3(-MoveSpeed, enmyRigidBody.velocity.y, 0);
         } 
         else
         {

@@ -14,7 +14,7 @@ public class PlatformScript : MonoBehaviour
 
     {
         moveSpeed = 2f;
-        // Only the right point is ever targeted, so the platform stops once it gets there.
+        // Starts toward the right point; Update turns it at each point.
         currentTarget = rightpt.transform.position;
         
     }
@@ -25,5 +25,9 @@ public class PlatformScript : MonoBehaviour
         // At the speed of 2 set in Start, the platform moves 2 units per second whatever the frame
         // rate.
         Platform.transform.position = Vector3.MoveTowards(Platform.transform.position, currentTarget, moveSpeed * Time.deltaTime);
+        if (Platform.transform.position == currentTarget)
+        {
+            currentTarget = currentTarget == rightpt.position ? leftpt.position : rightpt.position;
+        }
     }
 }
