@@ -252,7 +252,7 @@ namespace UnityEngine
         public static void Step(params KeyCode[] keys)
         {
             Input.Hold(keys);
-            List<MonoBehaviour> scripts = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> scripts = Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour script in scripts.Where(s => !s.started))
             {
                 script.started = true;
@@ -265,7 +265,7 @@ namespace UnityEngine
 
             List<Collider2D> colliders = Colliders().ToList();
             List<Collider2D> solid = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
-            foreach (Rigidbody2D body in objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
+            foreach (Rigidbody2D body in Active().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
             {
                 body.velocity += Physics2D.gravity * body.gravityScale * Time.deltaTime;
                 Collider2D box = body.gameObject.components.OfType<Collider2D>().FirstOrDefault(c => !c.isTrigger);
@@ -298,10 +298,9 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Collider2D> Colliders()
-        {
-            return objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Collider2D>());
-        }
+        static IEnumerable<GameObject> Active() => objects.Where(o => o.activeSelf);
+
+        internal static IEnumerable<Collider2D> Colliders() => Active().SelectMany(o => o.components.OfType<Collider2D>());
 
         // Moves a body along one axis; a solid box it runs into sets it against its side and stops it.
         static void Move(Rigidbody2D body, Collider2D box, List<Collider2D> solid, bool vertical)
