@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class FinalFlag : MonoBehaviour
 {
     public float wait;
-    private bool dothing;
+    private bool playerTouched;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,14 +17,14 @@ public class FinalFlag : MonoBehaviour
             // Touching this flag kills the boss through the shared static, which also stops its
             // spears.
             BossScript.isAlive = false;
-            dothing = true;
+            playerTouched = true;
         }
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (dothing == true)
+        if (playerTouched == true)
         {
             // After touching, waits 3.5 seconds before loading the End scene.
             wait -= Time.deltaTime;
