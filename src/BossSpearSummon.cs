@@ -30,7 +30,7 @@ public class BossSpearSummon : MonoBehaviour
             // is.
             if (delay <= 0)
             {
-                GameObject g = Instantiate(bossSpear, bspSpawn.transform.position, bossSpear.transform.rotation);
+                Instantiate(bossSpear, bspSpawn.transform.position, bossSpear.transform.rotation);
                 delay = resetDelay;
             }
         }

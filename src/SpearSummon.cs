@@ -36,7 +36,7 @@ public class SpearSummon : MonoBehaviour
             
                 if(wait <= 0)
                 {
-                    GameObject g = Instantiate(Spear, spSpawn.transform.position, transform.rotation);
+                    Instantiate(Spear, spSpawn.transform.position, transform.rotation);
                     // One spear every 1.5 seconds of movement.
                     wait = 1.5f;
                 }
